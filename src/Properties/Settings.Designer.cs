@@ -14,6 +14,14 @@ namespace ChatServer.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Host=localhost;Database=chat;Username=postgres")]
+        public string ChatDB {
+            get {
+                return ((string)(this["ChatDB"]));
+            }
+        }
     }
 }
 

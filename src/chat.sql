@@ -1,0 +1,1 @@
+create table if not exists chat(content text, time timestamp);
