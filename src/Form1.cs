@@ -157,6 +157,7 @@ namespace ChatServer
         private void bt_Stop_Click(object sender, EventArgs e)
         {
             Form1.IsStart = false;
+            tcpServer?.Stop();
             lab_Num.Text = System.Convert.ToString(0);
             lab_State.Text = "连接已经被终止";
             bt_Start.Enabled = true;            
