@@ -188,7 +188,7 @@ namespace ChatServer
                         }
                     }
                 }
-                catch (Exception error)
+                catch (Exception error) when (!(error is ThreadAbortException))    //Mono退出时中止后台线程，不必提示
                 {
                     Log.LogThis("回传消息出错", eloglevel.error);
                     Log.LogThis(error.ToString(), eloglevel.error);

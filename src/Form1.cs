@@ -195,6 +195,7 @@ namespace ChatServer
             if (dr == DialogResult.Yes)
             {
                 Form1.IsStart = false;
+                trayIcon.Visible = false;   //Mono中托盘图标仍可见时退出会挂起
                 Application.Exit();
             }
         }
