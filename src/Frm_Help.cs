@@ -1,9 +1,3 @@
-#region Using Directives
-
-using System.Windows.Forms;
-
-#endregion
-
 namespace ChatServer
 {
     public partial class Frm_Help : System.Windows.Forms.Form
