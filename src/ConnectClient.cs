@@ -106,7 +106,10 @@ namespace ChatServer
                             SendBack(sendStr, (ConnectClient)aPerson[sender]);
                         }
                         else
+                        {
                             SendBack("ERR|" + "您尚未正常登陆", this);
+                            continue;
+                        }
 
                         if (Form1.clients.ContainsKey(recer))
                         {
@@ -121,6 +124,11 @@ namespace ChatServer
                         string sender = temp[1];
                         string recer = temp[3];//“CHAT”  name  “说” message
                         string chatStr = sender + temp[2] + recer + temp[4];
+                        if (!object.ReferenceEquals(aCli[sender], this))
+                        {
+                            SendBack("ERR|" + "您尚未正常登陆", this);
+                            continue;
+                        }
                         foreach (DictionaryEntry item in aCli)
                         {
                             SendBack(chatStr, (ConnectClient)item.Value);

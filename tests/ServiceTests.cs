@@ -103,7 +103,7 @@ namespace ChatServer.Tests
         }
 
         [Fact]
-        public void PrivateChatOfSomeoneNotOnlineGetsErr()
+        public void ChatOfSomeoneNotOnlineGetsErr()
         {
             App.Started();
             Client gus = Client.Login("gus");
@@ -111,10 +111,14 @@ namespace ChatServer.Tests
             Assert.Equal("gus对nobody说: hi", gus.Read());
             Assert.Equal("ERR|您尚未正常登陆", gus.Read());
 
+            //a connection not logged in as gus sends as gus: neither chat goes out
             Client stranger = new Client();
             stranger.Send("PRIV|gus|hi|gus|对");
             Assert.Equal("ERR|您尚未正常登陆", stranger.Read());
-            Assert.Equal("gus对gus说: hi", gus.Read());
+            stranger.Send("CHAT|gus|说|大家|hi");
+            Assert.Equal("ERR|您尚未正常登陆", stranger.Read());
+            gus.Send("PRIV|gus|ok|gus|对");
+            Assert.Equal("gus对gus说: ok", gus.Read());
         }
 
         [Fact]
