@@ -23,6 +23,7 @@ namespace ChatServer
 
         private Form1 form = null;
         private Socket mySocket = null;
+        private string myName = string.Empty;      //登陆后的昵称
 
         #endregion
 
@@ -62,10 +63,10 @@ namespace ChatServer
                 try
                 {
                     int s = mySocket.Receive(recv);
-                    if (s < 1)
+                    if (s < 1)      //对方已断开连接，按退出处理
                     {
-                        Thread.Sleep(200);
-                        continue;
+                        recv = Encoding.Default.GetBytes("QUIT|" + myName);
+                        s = recv.Length;
                     }
                     string recVStr = Encoding.Default.GetString(recv, 0, s);
                     string[] temp = recVStr.Split('|');
@@ -80,6 +81,7 @@ namespace ChatServer
                         //将未存储用户进行存储
                         Hashtable aClient = Hashtable.Synchronized(Form1.clients);
                         aClient.Add(temp[1], this);
+                        myName = temp[1];
 
                         //使有登陆
                         Form1.taskbarNotifier.Show("用户加入", "用户'" + temp[1] + "'加入聊天室，当前共'" + aClient.Count.ToString() + "'人", 500, 3000, 500);
@@ -200,6 +202,9 @@ namespace ChatServer
                 {
                     Log.LogThis("回传消息出错", eloglevel.error);
                     Log.LogThis(error.ToString(), eloglevel.error);
+                    //出错的连接移出在线列表，以免再向它发送
+                    if (object.ReferenceEquals(Form1.clients[myName], this))
+                        Hashtable.Synchronized(Form1.clients).Remove(myName);
 
                     MessageBox.Show("回传消息出错，请查看详细日志。");
                     break;

@@ -111,7 +111,7 @@ namespace ChatServer.Tests
         }
     }
 
-    /// <summary>A chat client on loopback; it stays connected, so the server never writes to a closed socket.</summary>
+    /// <summary>A chat client on loopback; it stays connected until Close.</summary>
     class Client
     {
         readonly Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp) { ReceiveTimeout = 5000 };
@@ -125,6 +125,11 @@ namespace ChatServer.Tests
         public void Send(string text)
         {
             socket.Send(Encoding.Default.GetBytes(text));
+        }
+
+        public void Close()
+        {
+            socket.Close();
         }
 
         public string Read()

@@ -131,6 +131,16 @@ namespace ChatServer.Tests
             Assert.Equal("QUIT|ivy", hal.Read());
             Assert.False(Form1.clients.ContainsKey("ivy"));
             App.Wait(() => Label("lab_Num") == Form1.clients.Count.ToString() && PopUp() == "用户离开");
+
+            //a client that closes without QUIT leaves too
+            Client.Login("lee", hal).Close();
+            Assert.Equal("QUIT|lee", hal.Read());
+            Assert.False(Form1.clients.ContainsKey("lee"));
+
+            //and so does one whose loop ends on an error, before its error box is answered
+            Client.Login("max", hal).Send("PRIV|max");
+            App.Wait(() => !Form1.clients.ContainsKey("max"));
+            Assert.Equal("回传消息出错，请查看详细日志。", App.Box(DialogResult.OK));
         }
 
         [Fact]
