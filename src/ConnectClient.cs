@@ -56,7 +56,7 @@ namespace ChatServer
         /// </summary>
         public void Client()
         {
-            byte[] recv = new byte[255];
+            byte[] recv = new byte[mySocket.ReceiveBufferSize];
             bool go = true;
             while (go && Form1.IsStart)
             {

@@ -83,7 +83,7 @@ namespace ChatServer.Tests
             App.Started();
             Client cat = Client.Login("cat");
             Client dan = Client.Login("dan", cat);
-            string text = Guid.NewGuid().ToString();
+            string text = Guid.NewGuid().ToString() + new string('长', 100);    //more than 255 bytes, read at once
             string line = "cat说大家" + text;
             cat.Send("CHAT|cat|说|大家|" + text);
             Assert.Equal(line, cat.Read());
