@@ -91,7 +91,7 @@ namespace ChatServer
                             string joinStr = "JOIN|" + temp[1] + "|";
                             SendBack(joinStr, (ConnectClient)item.Value);
                         }
-                        form.lab_Num.Text = aClient.Count.ToString();
+                        form.BeginInvoke(new MethodInvoker(() => form.lab_Num.Text = aClient.Count.ToString()));
 
                         //将用户列表发回
                         string nameList = GetUserList();
@@ -150,7 +150,7 @@ namespace ChatServer
                         {
                             SendBack("QUIT|" + userName, (ConnectClient)item.Value);
                         }
-                        form.lab_Num.Text = Form1.clients.Count.ToString();
+                        form.BeginInvoke(new MethodInvoker(() => form.lab_Num.Text = Form1.clients.Count.ToString()));
                         break;
                     }
                     else if (temp[0] == "FILE")//实现了传送文件功能。
