@@ -46,8 +46,9 @@ namespace ChatServer
         private string GetUserList()
         {
             string nameList = string.Empty;
-            foreach (DictionaryEntry user in Form1.clients)
-                nameList = nameList + (string)user.Key + '|';
+            lock (Form1.clients.SyncRoot)
+                foreach (DictionaryEntry user in Form1.clients)
+                    nameList = nameList + (string)user.Key + '|';
             return nameList;
         }
 
@@ -86,11 +87,12 @@ namespace ChatServer
                         //使有登陆
                         Form1.taskbarNotifier.Show("用户加入", "用户'" + temp[1] + "'加入聊天室，当前共'" + aClient.Count.ToString() + "'人", 500, 3000, 500);
 
-                        foreach (DictionaryEntry item in aClient)
-                        {
-                            string joinStr = "JOIN|" + temp[1] + "|";
-                            SendBack(joinStr, (ConnectClient)item.Value);
-                        }
+                        lock (Form1.clients.SyncRoot)
+                            foreach (DictionaryEntry item in aClient)
+                            {
+                                string joinStr = "JOIN|" + temp[1] + "|";
+                                SendBack(joinStr, (ConnectClient)item.Value);
+                            }
                         form.BeginInvoke(new MethodInvoker(() => form.lab_Num.Text = aClient.Count.ToString()));
 
                         //将用户列表发回
@@ -131,10 +133,11 @@ namespace ChatServer
                             SendBack("ERR|" + "您尚未正常登陆", this);
                             continue;
                         }
-                        foreach (DictionaryEntry item in aCli)
-                        {
-                            SendBack(chatStr, (ConnectClient)item.Value);
-                        }
+                        lock (Form1.clients.SyncRoot)
+                            foreach (DictionaryEntry item in aCli)
+                            {
+                                SendBack(chatStr, (ConnectClient)item.Value);
+                            }
                     }
                     else if (temp[0] == "QUIT")             //退出
                     {
@@ -146,10 +149,11 @@ namespace ChatServer
 
                         Form1.taskbarNotifier.Show("用户离开", "用户'" + temp[1] + "'离开了聊天室，当前共'" + aClient1.Count.ToString() + "'人", 500, 3000, 500);
 
-                        foreach (DictionaryEntry item in Form1.clients)
-                        {
-                            SendBack("QUIT|" + userName, (ConnectClient)item.Value);
-                        }
+                        lock (Form1.clients.SyncRoot)
+                            foreach (DictionaryEntry item in Form1.clients)
+                            {
+                                SendBack("QUIT|" + userName, (ConnectClient)item.Value);
+                            }
                         form.BeginInvoke(new MethodInvoker(() => form.lab_Num.Text = Form1.clients.Count.ToString()));
                         break;
                     }
