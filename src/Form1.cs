@@ -144,7 +144,7 @@ namespace ChatServer
         protected override void WndProc(ref Message m)
         {
             //Mono在SC_CLOSE之后还会发送WM_CLOSE(0x10)，同样只隐藏窗体
-            if( m.Msg == 0x10 || m.Msg == 0x112 && ((int)((IntPtr)m.WParam) == 0xF060 || (int)((IntPtr)m.WParam) == 0xF020) )
+            if( m.Msg == 0x10 || m.Msg == 0x112 && ((int)m.WParam == 0xF060 || (int)m.WParam == 0xF020) )
             {
                 this.Hide();
                 taskbarNotifier.Show("提示", "服务端被隐藏在系统托盘，右键选择退出则彻底退出", 500, 3000, 500);
